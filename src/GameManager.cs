@@ -22,7 +22,7 @@ public class GameManager : MonoBehaviour {
 	//Ads
 	private InterstitialAd interstitial;
 
-	public List<string> languageList = new List<string>( new string[] {"Portugues", "English", "Espanol"} );
+	public List<string> languageList = new List<string>( new string[] {"Português", "English", "Deutsch", "Español", "Français"} );
 
 	void Awake () {
 		//Check if instance already exists

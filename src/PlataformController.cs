@@ -15,7 +15,6 @@ public class PlataformController : Entity {
 	
 	// Update is called once per frame
 	void Update () {
-        // Nothing sets hanging here, so the countdown runs only once another script sets it.
         if (hanging)
         {
             currentHangTime += Time.deltaTime;
@@ -27,6 +26,15 @@ public class PlataformController : Entity {
             }
         }
 	}
+
+    void OnCollisionEnter2D(Collision2D col)
+    {
+        // The countdown starts once the player lands on the platform.
+        if (col.collider.CompareTag("Player"))
+        {
+            hanging = true;
+        }
+    }
 
     public override void StartDeathEvents()
     {
