@@ -138,6 +138,9 @@ namespace UnityEngine
                     Call(behaviour, (trigger ? "OnTrigger" : "OnCollision") + phase, trigger ? (object)other : new Collision2D { collider = other });
         }
 
+        /// <summary>The components of this type on the active objects of the scene, as the host sees them.</summary>
+        public static T[] Objects<T>() => Live().SelectMany(g => g.components.OfType<T>()).ToArray();
+
         internal static IEnumerable<GameObject> Live() => objects.Where(g => !g.destroyed && g.activeInHierarchy && InScene(g)).ToList();
 
         internal static bool InScene(GameObject go) => !go.isPrefab && !(building?.Contains(go) ?? false);
