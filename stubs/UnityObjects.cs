@@ -31,7 +31,7 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Host.Clone(original, position, rotation);
 
-        public static void Destroy(Object obj) => Host.Destroy(obj as GameObject ?? (obj as Component)?.gameObject);
+        public static void Destroy(Object obj) => Host.Destroy(obj as GameObject);
 
         public static void DontDestroyOnLoad(Object target)
         {
