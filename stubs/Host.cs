@@ -318,7 +318,7 @@ namespace UnityEngine
             {
                 Time.deltaTime = Time.fixedDeltaTime;
                 Broadcast("FixedUpdate");
-                foreach (var body in Live().SelectMany(g => g.components.OfType<Rigidbody2D>()).Where(b => b.simulated))
+                foreach (var body in Objects<Rigidbody2D>().Where(b => b.simulated))
                     body.transform.position += (Vector3)(body.velocity * Time.fixedDeltaTime);
             }
             Time.deltaTime = scaled;
