@@ -31,9 +31,11 @@ public class GameManager : MonoBehaviour {
 			instance = this;
 
 		//If instance already exists and it's not this:
-		else if (instance != this)
+		else if (instance != this) {
 			//Then destroy this. This enforces our singleton pattern, meaning there can only ever be one instance of a Game Manager.
 			Destroy (gameObject); 	
+			return;
+		}
 
 		//Sets this to not be destroyed when reloading scene
 		DontDestroyOnLoad (gameObject);

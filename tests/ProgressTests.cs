@@ -25,6 +25,12 @@ public class ProgressTests
         Host.Frame();
         Assert.Same(game, GameManager.instance);
         Assert.Single(Host.Objects<GameManager>());
+
+        Host.Load("Menu", () => { var copy = Add<GameManager>("GameManager"); copy.stagesScores = copy.stagesOrbs = new int[3]; });
+        Host.Frame();
+        Assert.Same(game, GameManager.instance);
+        Assert.Single(Host.Objects<GameManager>());
+        Assert.Equal(1, InterstitialAd.requests);
     }
 
     [Fact]
