@@ -17,6 +17,11 @@ public class HackLockRequirements : MonoBehaviour {
         }
         GameManager.instance.stagesScores[0] = 0;
 
+        for (int i = 0; i < GameManager.instance.stagesOrbs.Length; i++)
+        {
+            GameManager.instance.stagesOrbs[i] = 0;
+        }
+
         // Wipes every saved preference, the saved language included.
         PlayerPrefs.DeleteAll();
     }

@@ -182,7 +182,7 @@ public class ProgressTests
     public void TheDebugOverlayUnlocksAllSpotsAndResetsProgression()
     {
         StageLockStarsToggle third = null;
-        Menu(() => { Add<HackLockRequirements>("Hack"); third = StageButton(2); }, () => PlayerPrefs.SetInt("StageScore0", 3));
+        Menu(() => { Add<HackLockRequirements>("Hack"); third = StageButton(2); }, () => { PlayerPrefs.SetInt("StageScore0", 3); PlayerPrefs.SetInt("StageOrbs0", 120); });
         Assert.True(third.lockGO.activeSelf);
 
         Host.Click("Unlock All Spots");
@@ -194,6 +194,7 @@ public class ProgressTests
         Host.Frame(2);
         Assert.Equal(new[] { 0, -1, -1 }, GameManager.instance.stagesScores);
         Assert.Equal(0, GameManager.instance.totalStars);
+        Assert.Equal(new[] { 0, 0, 0 }, GameManager.instance.stagesOrbs);
         Assert.False(PlayerPrefs.HasKey("StageScore0"));
         Assert.True(third.lockGO.activeSelf);
     }
