@@ -42,7 +42,7 @@ public class Distortio : Enemy
         //creates an object pool for projectiles
         for (var i = 0; i < numberOfProjectilesPooled; i++)
         {
-            GameObject tmp = Instantiate(projectileGO) as GameObject;
+            GameObject tmp = Instantiate(projectileGO);
             tmp.SetActive(false);
             projectiles.Add(tmp);
         }

@@ -200,7 +200,7 @@ public class Dragon : Character
         // units ahead and is parented under DeathMarkersController.
         Instantiate(deathGFX, cachedTransform.position, deathGFX.rotation);
 
-        GameObject deathMarker = Instantiate(deathMarkerGO, new Vector2(cachedTransform.position.x + 2f, cachedTransform.position.y), cachedTransform.rotation) as GameObject;
+        GameObject deathMarker = Instantiate(deathMarkerGO, new Vector2(cachedTransform.position.x + 2f, cachedTransform.position.y), cachedTransform.rotation);
         deathMarker.transform.SetParent(DeathMarkersController.instance.transform);
 
         // Physics is turned off so no more hits or collisions register after death.

@@ -24,7 +24,7 @@ public class MadDog : Enemy
     {
         if(health > 0 && playerScript.health > 0)
         {
-            float distance = Vector2.Distance((Vector2)cachedTransform.position, (Vector2)playerTransform.position);
+            float distance = Vector2.Distance(cachedTransform.position, playerTransform.position);
             if (distance <= attackFov)
                 StartAttack();
             else

@@ -183,7 +183,7 @@ public class Player : Character
         // where the player fell, under DeathMarkersController.
         Instantiate(deathGFX, cachedTransform.position, deathGFX.rotation);
 
-        GameObject deathMarker = Instantiate(deathMarkerGO, cachedTransform.position, cachedTransform.rotation) as GameObject;
+        GameObject deathMarker = Instantiate(deathMarkerGO, cachedTransform.position, cachedTransform.rotation);
         deathMarker.transform.SetParent(DeathMarkersController.instance.transform);
 
         cachedRigidbody.simulated = false;
