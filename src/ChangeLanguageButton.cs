@@ -41,8 +41,8 @@ public class ChangeLanguageButton : MonoBehaviour
 		// An unknown language (-1) also falls through to the last entry.
 		if (position > 0)
 		{
-			var nextValue = GameManager.instance.languageList[position - 1];
-			GameManager.instance.currentLanguage = nextValue;
+			var previousValue = GameManager.instance.languageList[position - 1];
+			GameManager.instance.currentLanguage = previousValue;
 		}
 		else
 		{

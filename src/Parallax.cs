@@ -36,10 +36,10 @@ public class Parallax : MonoBehaviour {
 		{
 			var parallax = (previousCamPos - cam.position) * parallaxScales[i];
 			
-			float backgroundTargetPosXX = backgrounds[i].position.x + parallax.x;
-			float backgroundTargetPosYY = backgrounds[i].position.y + parallax.y;
+			float backgroundTargetPosX = backgrounds[i].position.x + parallax.x;
+			float backgroundTargetPosY = backgrounds[i].position.y + parallax.y;
 
-			var backgroundTargetPos = new Vector3(backgroundTargetPosXX, backgroundTargetPosYY, backgrounds[i].position.z);
+			var backgroundTargetPos = new Vector3(backgroundTargetPosX, backgroundTargetPosY, backgrounds[i].position.z);
 
 			// Uses fixedDeltaTime, so the step does not depend on frame rate. Smoothing 1 with a
 			// 0.02 step moves 2% toward the target each frame.
