@@ -172,7 +172,9 @@ public class MatchController : MonoBehaviour
 
 	#region Match Actions
 
-	/// <summary>	/// Puts the game on pause. Called in the UI	/// </summary>
+	/// <summary>
+	/// Puts the game on pause. Called in the UI
+	/// </summary>
 	public void PauseMatch()
 	{
 		// A timeScale of 0 also freezes every WaitForSeconds and Invoke until ResumeMatch sets it
@@ -189,7 +191,9 @@ public class MatchController : MonoBehaviour
 		GameManager.instance.ShowInterstitialAd();
 	}
 
-	/// <summary>	/// Resumes the game when it's paused. Called in the UI	/// </summary>
+	/// <summary>
+	/// Resumes the game when it's paused. Called in the UI
+	/// </summary>
 	public void ResumeMatch()
 	{
 		Time.timeScale = 1;
@@ -200,7 +204,9 @@ public class MatchController : MonoBehaviour
 		isPaused = false;
 	}
 
-	/// <summary>	/// Retry the current stage. Called in the UI	/// </summary>
+	/// <summary>
+	/// Retry the current stage. Called in the UI
+	/// </summary>
 	public void RetryMatch()
 	{
 		StopStageMusic();
@@ -227,7 +233,11 @@ public class MatchController : MonoBehaviour
         }
 	}
 
-	/// <summary>All the actions near the player and enemies are over	/// All we need to start the player where he won and play his victory	/// animation before we put the victory panel on screen	/// </summary>
+	/// <summary>
+	/// All the actions near the player and enemies are over
+	/// All we need to start the player where he won and play his victory
+	/// animation before we put the victory panel on screen
+	/// </summary>
 	public void FinishMatch()
 	{
 		SmoothFollow2D.instance.target = finishObject.transform;
@@ -284,7 +294,10 @@ public class MatchController : MonoBehaviour
 		PlayerPrefs.Save();
 	}
 
-	/// <summary>Wait until the player has finished his victory animation	/// before we put the victory panel on screen	/// </summary>
+	/// <summary>
+	/// Wait until the player has finished his victory animation
+	/// before we put the victory panel on screen
+	/// </summary>
 	private IEnumerator WaitForVictoryPanel()
 	{
         // Scaled time, so this wait stops while timeScale is 0.

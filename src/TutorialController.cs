@@ -1,6 +1,8 @@
 using UnityEngine;
 
-/// <summary>Controls player's tutorial panels. Open tutorial parts, close tutorial part, skip tutorial and reset tutorial	/// </summary>
+/// <summary>
+/// Controls player's tutorial panels. Open tutorial parts, close tutorial part, skip tutorial and reset tutorial
+/// </summary>
 public class TutorialController : MonoBehaviour 
 {
 	public static TutorialController instance;

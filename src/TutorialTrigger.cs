@@ -3,7 +3,9 @@ using UnityEngine;
 
 public class TutorialTrigger : MonoBehaviour 
 {
-	/// <summary>This must match with the TutorialController OpenTutorialPanel method cases	/// </summary>
+	/// <summary>
+	/// This must match with the TutorialController OpenTutorialPanel method cases
+	/// </summary>
 	public int partID = 0;					// The part it will trigger on tutorial's OpenTutorial method
 
 	/// <summary>
